@@ -424,7 +424,7 @@ namespace FenleVo
         private void RefreshListInBox(string StrongboxFile)
         {
             ClearListViewFile();
-            using (ZipFile zip = ZipFile.Read(StrongboxFile, System.Text.Encoding.Default))
+            using (ZipFile zip = ZipFile.Read(StrongboxFile, new ReadOptions { Encoding = System.Text.Encoding.Default }))
             {
                 zip.Encryption = EncryptionAlgorithm.WinZipAes256;
                 zip.Password = FormAuth.Password;
@@ -726,7 +726,7 @@ namespace FenleVo
                     throw new Exception("Please open a Strongbox at first!");
                 }
 
-                using (ZipFile zip = ZipFile.Read(CurrentStrongboxFile, System.Text.Encoding.Default))
+                using (ZipFile zip = ZipFile.Read(CurrentStrongboxFile, new ReadOptions { Encoding = System.Text.Encoding.Default }))
                 {
                     zip.Encryption = EncryptionAlgorithm.WinZipAes256;
                     zip.Password = FormAuth.Password;
@@ -847,7 +847,7 @@ namespace FenleVo
                     return;
                 }
                 string FileName = ListViewFile.SelectedItems[0].Text;
-                using (ZipFile zip = ZipFile.Read(CurrentStrongboxFile, System.Text.Encoding.Default))
+                using (ZipFile zip = ZipFile.Read(CurrentStrongboxFile, new ReadOptions { Encoding = System.Text.Encoding.Default }))
                 {
                     zip.Password = FormAuth.Password;
                     ZipEntry zet = zip[FileName];
@@ -1026,7 +1026,7 @@ namespace FenleVo
         {
             try
             {
-                using (ZipFile zip = ZipFile.Read(ZipFileToRead, System.Text.Encoding.Default))
+                using (ZipFile zip = ZipFile.Read(ZipFileToRead, new ReadOptions { Encoding = System.Text.Encoding.Default }))
                 {
                     zip.SaveProgress += new EventHandler<SaveProgressEventArgs>(zip_SaveProgress);
 
@@ -1050,7 +1050,7 @@ namespace FenleVo
         {
             try
             {
-                using (ZipFile zip = ZipFile.Read(ZipFileToRead, System.Text.Encoding.Default))
+                using (ZipFile zip = ZipFile.Read(ZipFileToRead, new ReadOptions { Encoding = System.Text.Encoding.Default }))
                 {
                     zip.Password = FormAuth.Password;
                     ZipEntry zet;
