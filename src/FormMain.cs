@@ -548,7 +548,7 @@ namespace FenleVo
                 string FileOrDir = li.Text;
                 if (!string.IsNullOrEmpty(FileSize))
                 {
-                    string LongFileName = DefaultDir + "\\" + FileOrDir;
+                    string LongFileName = Path.Combine(DefaultDir, FileOrDir);
                     ProcessStartInfo startInfo = new ProcessStartInfo(LongFileName);
                     Process.Start(startInfo);
                 }
@@ -566,7 +566,7 @@ namespace FenleVo
                         }
                         else
                         {
-                            DefaultDir = (DefaultDir + "\\" + FileOrDir).Replace("\\\\", "\\");
+                            DefaultDir = Path.Combine(DefaultDir, FileOrDir);
                         }
                         LoadDir(DefaultDir);
                     }
@@ -694,7 +694,7 @@ namespace FenleVo
                             HKSetting.SetValue(BoxName + "Auth", PWDSHA);
                             HKSetting.SetValue(BoxName + "Prompt", Prompt);
                             HKSetting.Close();
-                            AddStrongbox2ListViewBox(BoxName, LongFileName, "22");
+                            AddStrongbox2ListViewBox(BoxName, LongFileName, new FileInfo(LongFileName).Length.ToString("N0"));
                         }
                     }
                 }
@@ -859,8 +859,8 @@ namespace FenleVo
                     zet.Extract(TempBoxDir, ExtractExistingFileAction.OverwriteSilently);
                 }
                 {
-                    string LongFileName = TempBoxDir + "\\" + FileName;
-                    LongFileName = LongFileName.Replace('/', '\\');
+                    string LongFileName = Path.Combine(TempBoxDir, FileName);
+                    LongFileName = LongFileName.Replace('/', Path.DirectorySeparatorChar);
                     FileInfo fi = new FileInfo(LongFileName);
                     if (!IsOpenWith)
                     {
@@ -1419,7 +1419,7 @@ namespace FenleVo
             string[] LongDirOrFiles = new string[count];
             for (int i = 0; i < count; i++)
             {
-                LongDirOrFiles[i] = DefaultDir + "\\" + Lv.SelectedItems[i].Text;
+                LongDirOrFiles[i] = Path.Combine(DefaultDir, Lv.SelectedItems[i].Text);
             }
             return LongDirOrFiles;
         }

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using FenleVo;
+using Microsoft.Win32;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// Runs FormMain on an STA thread, as Program does, and answers the modal windows it opens.
+    /// </summary>
+    static class Ui
+    {
+        public static readonly string Temp = Path.Combine(Path.GetTempPath(), "sbox-tests-" + Guid.NewGuid().ToString("N"));
+        public const string RegPath = @"Software\Alvafen\Strongbox";
+
+        /// <summary>Texts of the message boxes and titles of the dialogs shown.</summary>
+        public static List<string> Shown = new List<string>();
+        /// <summary>Button pressed on a message box.</summary>
+        public static string Press = "OK";
+        /// <summary>Fills and closes a dialog of the program's own.</summary>
+        public static Action<Form> OnDialog;
+
+        static Ui()
+        {
+            Directory.CreateDirectory(Temp);
+            new System.Threading.Timer(Answer, null, 100, 100);
+        }
+
+        public static void Run(Action<FormMain> test, string dir = null)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    Registry.CurrentUser.DeleteSubKeyTree(RegPath, false);
+                    using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegPath))
+                    {
+                        key.SetValue("BoxList", "");
+                        key.SetValue("DefaultDir", dir ?? NewDir());
+                    }
+                    FormAuth.Password = "";
+                    Shown.Clear();
+                    Press = "OK";
+                    OnDialog = f => f.Close();
+                    using (FormMain form = new FormMain(new string[0]))
+                    {
+                        form.Show();
+                        Application.DoEvents();
+                        test(form);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null)
+            {
+                ExceptionDispatchInfo.Capture(error).Throw();
+            }
+        }
+
+        static readonly HashSet<Form> Answered = new HashSet<Form>();
+        static readonly FieldInfo MessageText = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic).GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        static void Answer(object state)
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                if (f is FormMain || !f.Visible || !Answered.Add(f))
+                {
+                    continue;
+                }
+                if (MessageText.DeclaringType.IsInstanceOfType(f))
+                {
+                    lock (Shown) Shown.Add((string)MessageText.GetValue(f));
+                    Button b = f.Controls.OfType<Button>().First(x => x.Text == Press);
+                    f.BeginInvoke(new Action(b.PerformClick));
+                }
+                else
+                {
+                    lock (Shown) Shown.Add(f.Text);
+                    f.BeginInvoke(OnDialog, f);
+                }
+            }
+        }
+
+        /// <summary>Pumps messages until the condition holds.</summary>
+        public static void Until(Func<bool> condition, int ms = 20000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        public static string NewDir()
+        {
+            string dir = Path.Combine(Temp, Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        public static object Call(object o, string name, params object[] args)
+        {
+            try
+            {
+                return o.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+                    .Single(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                throw;
+            }
+        }
+
+        public static T Get<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+        }
+
+        public static object Reg(string name)
+        {
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RegPath))
+            {
+                return key.GetValue(name);
+            }
+        }
+    }
+}
