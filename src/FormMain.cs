@@ -550,7 +550,7 @@ namespace FenleVo
                 {
                     string LongFileName = Path.Combine(DefaultDir, FileOrDir);
                     ProcessStartInfo startInfo = new ProcessStartInfo(LongFileName);
-                    Process.Start(startInfo);
+                    StartShell(startInfo);
                 }
                 else
                 {
@@ -865,7 +865,7 @@ namespace FenleVo
                     if (!IsOpenWith)
                     {
                         ProcessStartInfo startInfo = new ProcessStartInfo(LongFileName);
-                        Process pro = Process.Start(startInfo);
+                        Process pro = StartShell(startInfo);
                         if (pro != null)
                         {
                             pro.EnableRaisingEvents = true;
@@ -885,6 +885,18 @@ namespace FenleVo
             {
                 MessageBox.Show(ex.Message);
             }
+        }
+
+        //Open a file or an address with the desktop's opener.
+        //Mono's shell execute never reaches xdg-open, so it is called directly there.
+        private static Process StartShell(ProcessStartInfo startInfo)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                startInfo = new ProcessStartInfo("xdg-open", "\"" + startInfo.FileName + "\"");
+                startInfo.UseShellExecute = false;
+            }
+            return Process.Start(startInfo);
         }
 
         private bool FileIsInUse(string LongFileName)
@@ -1316,7 +1328,7 @@ namespace FenleVo
         {
             try
             {
-                Process.Start("http://www.strongbox-vendor.example/");
+                StartShell(new ProcessStartInfo("http://www.strongbox-vendor.example/"));
             }
             catch (Exception ex)
             {
@@ -1385,7 +1397,7 @@ namespace FenleVo
             try
             {
                 ProcessStartInfo startInfo = new ProcessStartInfo(OrderUrl);
-                Process.Start(startInfo);
+                StartShell(startInfo);
             }
             catch (Exception ex)
             {

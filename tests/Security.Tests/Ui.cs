@@ -117,6 +117,59 @@ namespace Security.Tests
             return dir;
         }
 
+        /// <summary>Answers FormAuth with the password.</summary>
+        public static Action<Form> Password(string pwd)
+        {
+            return f =>
+            {
+                Get<TextBox>(f, "TextBoxPWD").Text = pwd;
+                Get<Button>(f, "ButtonOK").PerformClick();
+                if (f.Visible)
+                {
+                    f.Close();
+                }
+            };
+        }
+
+        /// <summary>Creates the Strongbox "Box" with the password "pw" and opens it as a double click does.</summary>
+        public static string OpenNewBox(FormMain form)
+        {
+            string file = Path.Combine(NewDir(), "box.sbox");
+            form.CreateNewStrongbox("Box", file, "pw", "the prompt", false);
+            Select(form, "ListViewStrongbox", "Box");
+            OnDialog = Password("pw");
+            Call(form, "ListViewStrongbox_DoubleClick", null, EventArgs.Empty);
+            Assert.Equal(file, Get<string>(form, "CurrentStrongboxFile"));
+            return file;
+        }
+
+        /// <summary>Selects the items with these names, and only those.</summary>
+        public static void Select(FormMain form, string list, params string[] names)
+        {
+            ListView view = Get<ListView>(form, list);
+            TabPage page = view.Parent as TabPage;
+            if (page != null)
+            {
+                ((TabControl)page.Parent).SelectedTab = page;
+                Application.DoEvents();
+            }
+            foreach (ListViewItem item in view.Items)
+            {
+                item.Selected = names.Contains(item.Text);
+            }
+        }
+
+        public static string[] Names(FormMain form, string list)
+        {
+            return Get<ListView>(form, list).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+        }
+
+        /// <summary>Clicks the context menu entry of that name, as the menu built by the list does.</summary>
+        public static void Menu(FormMain form, string handler, string entry)
+        {
+            Call(form, handler, new ToolStripMenuItem(entry), EventArgs.Empty);
+        }
+
         public static object Call(object o, string name, params object[] args)
         {
             try
