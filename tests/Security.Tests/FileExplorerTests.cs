@@ -132,12 +132,7 @@ namespace Security.Tests
                     Ui.Until(() => !File.Exists(copy));
 
                     Assert.Contains("File: doc.txt is modified.\r\nDo you wish to update it in the Strongbox?", Ui.Shown);
-                    using (ZipFile zip = ZipFile.Read(box))
-                    using (MemoryStream ms = new MemoryStream())
-                    {
-                        zip["doc.txt"].ExtractWithPassword(ms, "pw");
-                        Assert.Equal("changed\n", System.Text.Encoding.UTF8.GetString(ms.ToArray()));
-                    }
+                    Assert.Equal("changed\n", Ui.Entry(box, "doc.txt"));
                 });
             }
             finally

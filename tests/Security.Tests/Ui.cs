@@ -131,12 +131,29 @@ namespace Security.Tests
             };
         }
 
-        /// <summary>Creates the Strongbox "Box" with the password "pw" and opens it as a double click does.</summary>
-        public static string OpenNewBox(FormMain form)
+        /// <summary>Creates the Strongbox "Box" with the password "pw" and these entries (content: their names), and selects it.</summary>
+        public static string NewBox(FormMain form, params string[] entries)
         {
             string file = Path.Combine(NewDir(), "box.sbox");
             form.CreateNewStrongbox("Box", file, "pw", "the prompt", false);
+            using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(file))
+            {
+                zip.Password = "pw";
+                zip.Encryption = Ionic.Zip.EncryptionAlgorithm.WinZipAes256;
+                foreach (string entry in entries)
+                {
+                    zip.AddEntry(entry, System.Text.Encoding.UTF8.GetBytes(entry));
+                }
+                zip.Save();
+            }
             Select(form, "ListViewStrongbox", "Box");
+            return file;
+        }
+
+        /// <summary>Creates the Strongbox "Box" and opens it as a double click does.</summary>
+        public static string OpenNewBox(FormMain form, params string[] entries)
+        {
+            string file = NewBox(form, entries);
             OnDialog = Password("pw");
             Call(form, "ListViewStrongbox_DoubleClick", null, EventArgs.Empty);
             Assert.Equal(file, Get<string>(form, "CurrentStrongboxFile"));
@@ -170,6 +187,36 @@ namespace Security.Tests
             Call(form, handler, new ToolStripMenuItem(entry), EventArgs.Empty);
         }
 
+        /// <summary>Answers a file or folder dialog with this path.</summary>
+        public static Action<Form> Choose(string path)
+        {
+            return f =>
+            {
+                CommonDialog dialog = Get<CommonDialog>(f, "owner");
+                if (dialog is FolderBrowserDialog)
+                {
+                    dialog.GetType().GetField("selectedPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, path);
+                    f.DialogResult = DialogResult.OK;
+                }
+                else
+                {
+                    Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                    Get<Button>(dialog, "openSaveButton").PerformClick();
+                }
+            };
+        }
+
+        /// <summary>Reads an entry of a box.</summary>
+        public static string Entry(string box, string name)
+        {
+            using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(box))
+            using (MemoryStream ms = new MemoryStream())
+            {
+                zip[name].ExtractWithPassword(ms, "pw");
+                return System.Text.Encoding.UTF8.GetString(ms.ToArray());
+            }
+        }
+
         public static object Call(object o, string name, params object[] args)
         {
             try
@@ -186,7 +233,14 @@ namespace Security.Tests
 
         public static T Get<T>(object o, string name)
         {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+            for (Type t = o.GetType(); ; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (field != null)
+                {
+                    return (T)field.GetValue(o);
+                }
+            }
         }
 
         public static object Reg(string name)
