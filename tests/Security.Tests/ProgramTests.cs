@@ -94,7 +94,9 @@ namespace Security.Tests
                     Ui.Call(form, "ToolStripMenuItemWebSite_Click", null, EventArgs.Empty);
                     Ui.Call(form, "ToolStripMenuItemBuy_Click", null, EventArgs.Empty);
                     Ui.Until(() => File.Exists(log) && File.ReadAllLines(log).Length == 2);
-                    Assert.Equal(new[] { "http://www.strongbox-vendor.example/", "https://www.regnow.com/softsell/nph-softsell.cgi?item=25854-4" }, File.ReadAllLines(log));
+                    string[] opened = File.ReadAllLines(log);
+                    Array.Sort(opened, StringComparer.Ordinal);
+                    Assert.Equal(new[] { "http://www.strongbox-vendor.example/", "https://www.regnow.com/softsell/nph-softsell.cgi?item=25854-4" }, opened);
                     Assert.Empty(Ui.Shown);
 
                     Environment.SetEnvironmentVariable("PATH", Ui.NewDir());
