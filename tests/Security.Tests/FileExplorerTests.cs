@@ -37,6 +37,13 @@ namespace Security.Tests
 
                 Ui.Call(form, "ButtonUp_Click", null, EventArgs.Empty);
                 Assert.Contains(Path.GetFileName(dir), Ui.Names(form, "ListViewDir"));
+
+                for (int i = 0; i < 30 && Ui.Get<ComboBox>(form, "ComboBoxPath").Text != "MyComputer"; i++)
+                {
+                    Ui.Call(form, "ButtonUp_Click", null, EventArgs.Empty);
+                }
+                Assert.Equal("MyComputer", Ui.Get<ComboBox>(form, "ComboBoxPath").Text);
+                Assert.Contains("/", Ui.Names(form, "ListViewDir"));
                 Assert.Empty(Ui.Shown);
             }, dir);
         }
@@ -108,37 +115,39 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void OpeningABoxFileOffersTheChangeBackAndWipesTheCopy()
+        public void DoubleClickOnAFileHandsItToTheDesktopOpener()
         {
             string dir = Ui.NewDir();
-            string source = Path.Combine(dir, "doc.txt");
-            File.WriteAllText(source, "old");
-            string bin = Ui.NewDir();
-            string opener = Path.Combine(bin, "xdg-open");
-            File.WriteAllText(opener, "#!/bin/sh\nsleep 1\necho changed > \"$1\"\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
-            string path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
-            try
+            File.WriteAllText(Path.Combine(dir, "a.txt"), "aaa");
+            Ui.Run(form =>
             {
-                Ui.Run(form =>
-                {
-                    string box = Ui.OpenNewBox(form);
-                    Ui.Call(form, "AddItem2Strongbox", (object)new[] { source });
-                    Ui.Select(form, "ListViewFile", "doc.txt");
-                    Ui.Call(form, "ListViewFile_DoubleClick", null, EventArgs.Empty);
-                    string copy = Path.Combine((string)typeof(FormMain).GetField("TempBoxDir", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null), "doc.txt");
-                    Assert.True(File.Exists(copy), string.Join(";", Ui.Shown) + "|" + string.Join(",", Ui.Names(form, "ListViewFile")));
-                    Ui.Until(() => !File.Exists(copy));
+                string log = Ui.Opener();
+                Ui.Select(form, "ListViewDir", "a.txt");
+                Ui.Call(form, "ListViewDir_DoubleClick", null, EventArgs.Empty);
+                Ui.Until(() => File.Exists(log));
+                Assert.Equal(new[] { Path.Combine(dir, "a.txt") }, File.ReadAllLines(log));
+            }, dir);
+        }
 
-                    Assert.Contains("File: doc.txt is modified.\r\nDo you wish to update it in the Strongbox?", Ui.Shown);
-                    Assert.Equal("changed\n", Ui.Entry(box, "doc.txt"));
-                });
-            }
-            finally
+        [Fact]
+        public void OpeningABoxFileOffersTheChangeBackAndWipesTheCopy()
+        {
+            string source = Path.Combine(Ui.NewDir(), "doc.txt");
+            File.WriteAllText(source, "old");
+            Ui.Run(form =>
             {
-                Environment.SetEnvironmentVariable("PATH", path);
-            }
+                Ui.Opener("sleep 1\necho changed > \"$1\"\n");
+                string box = Ui.OpenNewBox(form);
+                Ui.Call(form, "AddItem2Strongbox", (object)new[] { source });
+                Ui.Select(form, "ListViewFile", "doc.txt");
+                Ui.Call(form, "ListViewFile_DoubleClick", null, EventArgs.Empty);
+                string copy = Path.Combine((string)typeof(FormMain).GetField("TempBoxDir", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null), "doc.txt");
+                Assert.True(File.Exists(copy));
+                Ui.Until(() => !File.Exists(copy));
+
+                Assert.Contains("File: doc.txt is modified.\r\nDo you wish to update it in the Strongbox?", Ui.Shown);
+                Assert.Equal("changed\n", Ui.Entry(box, "doc.txt"));
+            });
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -80,35 +79,22 @@ namespace Security.Tests
         [Fact]
         public void WebSiteAndBuyNowHandTheAddressToTheOpenerAndBuyNowFallsBackToTheClipboard()
         {
-            string bin = Ui.NewDir();
-            string log = Path.Combine(bin, "log");
-            string opener = Path.Combine(bin, "xdg-open");
-            File.WriteAllText(opener, "#!/bin/sh\necho \"$1\" >> " + log + "\n");
-            Process.Start("chmod", "+x " + opener).WaitForExit();
-            string path = Environment.GetEnvironmentVariable("PATH");
-            try
+            Ui.Run(form =>
             {
-                Ui.Run(form =>
-                {
-                    Environment.SetEnvironmentVariable("PATH", bin);
-                    Ui.Call(form, "ToolStripMenuItemWebSite_Click", null, EventArgs.Empty);
-                    Ui.Call(form, "ToolStripMenuItemBuy_Click", null, EventArgs.Empty);
-                    Ui.Until(() => File.Exists(log) && File.ReadAllLines(log).Length == 2);
-                    string[] opened = File.ReadAllLines(log);
-                    Array.Sort(opened, StringComparer.Ordinal);
-                    Assert.Equal(new[] { "http://www.strongbox-vendor.example/", "https://www.regnow.com/softsell/nph-softsell.cgi?item=25854-4" }, opened);
-                    Assert.Empty(Ui.Shown);
+                string log = Ui.Opener();
+                Ui.Call(form, "ToolStripMenuItemWebSite_Click", null, EventArgs.Empty);
+                Ui.Call(form, "ToolStripMenuItemBuy_Click", null, EventArgs.Empty);
+                Ui.Until(() => File.Exists(log) && File.ReadAllLines(log).Length == 2);
+                string[] opened = File.ReadAllLines(log);
+                Array.Sort(opened, StringComparer.Ordinal);
+                Assert.Equal(new[] { "http://www.strongbox-vendor.example/", "https://www.regnow.com/softsell/nph-softsell.cgi?item=25854-4" }, opened);
+                Assert.Empty(Ui.Shown);
 
-                    Environment.SetEnvironmentVariable("PATH", Ui.NewDir());
-                    Ui.Call(form, "ToolStripMenuItemBuy_Click", null, EventArgs.Empty);
-                    Assert.EndsWith("\r\nOrder URL:\r\nhttps://www.regnow.com/softsell/nph-softsell.cgi?item=25854-4\r\n* This URL has been set to ClipBoard.", Ui.Shown[0]);
-                    Assert.Equal("https://www.regnow.com/softsell/nph-softsell.cgi?item=25854-4", Clipboard.GetText());
-                });
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PATH", path);
-            }
+                Environment.SetEnvironmentVariable("PATH", Ui.NewDir());
+                Ui.Call(form, "ToolStripMenuItemBuy_Click", null, EventArgs.Empty);
+                Assert.EndsWith("\r\nOrder URL:\r\nhttps://www.regnow.com/softsell/nph-softsell.cgi?item=25854-4\r\n* This URL has been set to ClipBoard.", Ui.Shown[0]);
+                Assert.Equal("https://www.regnow.com/softsell/nph-softsell.cgi?item=25854-4", Clipboard.GetText());
+            });
         }
     }
 }

@@ -19,6 +19,7 @@ namespace Security.Tests
     /// </summary>
     static class Ui
     {
+        static readonly string SearchPath = Environment.GetEnvironmentVariable("PATH");
         public static readonly string Temp = Path.Combine(Path.GetTempPath(), "sbox-tests-" + Guid.NewGuid().ToString("N"));
         public const string RegPath = @"Software\Alvafen\Strongbox";
 
@@ -67,6 +68,7 @@ namespace Security.Tests
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             thread.Join();
+            Environment.SetEnvironmentVariable("PATH", SearchPath);
             if (error != null)
             {
                 ExceptionDispatchInfo.Capture(error).Throw();
@@ -115,6 +117,17 @@ namespace Security.Tests
             string dir = Path.Combine(Temp, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        /// <summary>Puts a stand-in desktop opener first on PATH for this test: it logs what it is handed, then runs the script lines.</summary>
+        public static string Opener(string script = "")
+        {
+            string bin = NewDir();
+            string opener = Path.Combine(bin, "xdg-open");
+            File.WriteAllText(opener, "#!/bin/sh\necho \"$1\" >> " + bin + "/log\n" + script);
+            System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + SearchPath);
+            return Path.Combine(bin, "log");
         }
 
         /// <summary>Answers FormAuth with the password.</summary>
