@@ -30,10 +30,11 @@ namespace Security.Tests
         /// <summary>Fills and closes a dialog of the program's own.</summary>
         public static Action<Form> OnDialog;
 
+        static readonly System.Threading.Timer Answering = new System.Threading.Timer(Answer, null, 100, 100);
+
         static Ui()
         {
             Directory.CreateDirectory(Temp);
-            new System.Threading.Timer(Answer, null, 100, 100);
         }
 
         public static void Run(Action<FormMain> test, string dir = null)
