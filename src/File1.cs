@@ -192,6 +192,7 @@ namespace FenleVo
                 FileStream sourceStream = new FileStream(SourceFileName, FileMode.Open, FileAccess.Read);
                 byte[] source = new byte[sourceStream.Length];
                 sourceStream.Read(source, 0, (int)sourceStream.Length);
+                sourceStream.Close();
                 RijndaelManaged managed = new RijndaelManaged();
                 string Key = GetMD5(EncKey);
                 byte[] bKey = Encoding.UTF8.GetBytes(Key);
@@ -206,11 +207,11 @@ namespace FenleVo
                 byte[] bResult = transform.TransformFinalBlock(source, 0, source.Length);
                 FileStream resultStream = new FileStream(DestFileName, FileMode.Create, FileAccess.Write);
                 resultStream.Write(bResult, 0, bResult.Length);
-                sourceStream.Close();
                 resultStream.Close();
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

@@ -97,9 +97,16 @@ namespace FenleVo
                     foreach (string BoxName in BoxArr)
                     {
                         BoxLongFileName = (string)HKSetting.GetValue(BoxName + "File");
+                        if (BoxLongFileName == null)
+                        {
+                            continue;
+                        }
                         FiBox = new FileInfo(BoxLongFileName);
-                        FiBox.Attributes = FileAttributes.Normal;
-                        AddStrongbox2ListViewBox(BoxName, BoxLongFileName, FiBox.Length.ToString("N0"));
+                        if (FiBox.Exists)
+                        {
+                            FiBox.Attributes = FileAttributes.Normal;
+                        }
+                        AddStrongbox2ListViewBox(BoxName, BoxLongFileName, FiBox.Exists ? FiBox.Length.ToString("N0") : "");
                     }
                 }
                 HKSetting.Close();
@@ -402,8 +409,9 @@ namespace FenleVo
                 // SHGFI_TYPENAME SHGFI_ICON 
                 Win32.SHGFI_TYPENAME | Win32.SHGFI_ICON | Win32.SHGFI_USEFILEATTRIBUTES | Win32.SHGFI_SMALLICON);
 
-            //get icon
-            Icon myIcon = Icon.FromHandle(shinfo.hIcon);
+            //get icon: keep a copy, free the shell's handle
+            Icon myIcon = (Icon)Icon.FromHandle(shinfo.hIcon).Clone();
+            Win32.DestroyIcon(shinfo.hIcon);
             IconNum++;
             szType = shinfo.szTypeName;
             return myIcon;
@@ -701,7 +709,7 @@ namespace FenleVo
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -717,9 +725,9 @@ namespace FenleVo
 
         private void AddItem2Strongbox(object Items)
         {
+            string[] FilesOrDir = Items as string[];
             try
             {
-                string[] FilesOrDir = Items as string[];
                 int Num = FilesOrDir.Length;
                 if (String.IsNullOrEmpty(CurrentStrongboxFile))
                 {
@@ -748,10 +756,14 @@ namespace FenleVo
                                 if(fi.Length>10240000)
                                 {
                                     MessageBox.Show("File more than 10MB is limited in unregistered edition:\r\n" + LongFileName, "UnRegistered Edition Limit", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                    //Not added, so a move keeps it
+                                    FilesOrDir[Array.IndexOf(FilesOrDir, LongFileName)] = null;
                                     continue;
                                 }
                             }
-                            zip.UpdateFile(LongFileName, "");
+                            //A file opened from the box goes back to its own folder in it
+                            string DirInBox = Path.GetDirectoryName(LongFileName);
+                            zip.UpdateFile(LongFileName, DirInBox.StartsWith(TempBoxDir + Path.DirectorySeparatorChar) ? DirInBox.Substring(TempBoxDir.Length + 1) : "");
                         }
                     }
                     zip.Save();
@@ -761,6 +773,7 @@ namespace FenleVo
             }
             catch (Exception ex)
             {
+                Array.Clear(FilesOrDir, 0, FilesOrDir.Length);
                 MessageBox.Show(ex.Message);
             }
         }
@@ -969,6 +982,14 @@ namespace FenleVo
                     return;
                 }
 
+                if (li.Index == CurrentOpenBoxIndex)
+                {
+                    OpenOrLockStrongbox();
+                }
+                else if (li.Index < CurrentOpenBoxIndex)
+                {
+                    CurrentOpenBoxIndex--;
+                }
                 li.Remove();
                 RegistryKey HKSetting = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RegPath, true);
                 string BoxList = (string)HKSetting.GetValue("BoxList");
@@ -1054,7 +1075,7 @@ namespace FenleVo
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
 
@@ -1077,7 +1098,7 @@ namespace FenleVo
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -1105,7 +1126,7 @@ namespace FenleVo
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -1457,7 +1478,7 @@ namespace FenleVo
                             Thread thMoveDel = new Thread(() =>
                             {
                                 thMoveAdd.Join();// finishing add files
-                                WipeDirOrFiles(LongDirOrFiles);
+                                WipeDirOrFiles(Array.FindAll(LongDirOrFiles, f => f != null));// what was not added stays
                             });
                             thMoveAdd.Start(LongDirOrFiles);
                             thMoveDel.Start();

@@ -1,6 +1,7 @@
 // Stand-in for the Windows shell (shell32.dll), which Mono on Linux does not have.
 // SHGetFileInfo names a file's type the way the shell names a type it doesn't know
-// ("TXT File") and hands back the handle of one blank icon.
+// ("TXT File") and, like the shell, hands back a new handle to a blank icon each time;
+// DestroyIcon (user32.dll) frees it. Under Mono an icon handle is a libgdiplus image.
 using System;
 using System.Drawing;
 using System.IO;
@@ -47,7 +48,10 @@ namespace FenleVo
         public const uint SHGFI_USEFILEATTRIBUTES = 0x10;
         public const uint SHGFI_SMALLICON = 0x1;
 
-        private static IntPtr BlankIcon = new Bitmap(16, 16).GetHicon();
+        private static Bitmap BlankIcon = new Bitmap(16, 16);
+
+        [DllImport("gdiplus.dll")]
+        private static extern int GdipDisposeImage(IntPtr image);
 
         public static IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, uint uFlags)
         {
@@ -58,9 +62,14 @@ namespace FenleVo
             }
             if ((uFlags & SHGFI_ICON) != 0)
             {
-                psfi.hIcon = BlankIcon;
+                psfi.hIcon = BlankIcon.GetHicon();
             }
             return new IntPtr(1);
+        }
+
+        public static bool DestroyIcon(IntPtr hIcon)
+        {
+            return GdipDisposeImage(hIcon) == 0;
         }
     }
 }

@@ -91,6 +91,40 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void MoveKeepsWhatWasNotAdded()
+        {
+            string dir = Ui.NewDir();
+            string big = Path.Combine(dir, "big.bin");
+            using (FileStream fs = File.Create(big))
+            {
+                fs.SetLength(10240001);
+            }
+            File.WriteAllText(Path.Combine(dir, "a.txt"), "aaa");
+            Ui.Run(form =>
+            {
+                Action settle = () =>
+                {
+                    DateTime end = DateTime.Now.AddSeconds(1);
+                    Ui.Until(() => DateTime.Now > end);
+                };
+                Ui.Select(form, "ListViewDir", "a.txt");
+                Ui.Menu(form, "LocalFileItemClick", "Move To Strongbox");
+                Ui.Until(() => Ui.Shown.Contains("Please open a Strongbox at first!"));
+                settle();
+                Assert.Equal("aaa", File.ReadAllText(Path.Combine(dir, "a.txt")));
+
+                string box = Ui.OpenNewBox(form);
+                Ui.Call(form, "LoadDir", dir);
+                Ui.Select(form, "ListViewDir", "a.txt", "big.bin");
+                Ui.Menu(form, "LocalFileItemClick", "Move To Strongbox");
+                Ui.Until(() => !File.Exists(Path.Combine(dir, "a.txt")));
+                settle();
+                Assert.Equal(new[] { "a.txt" }, Entries(box));
+                Assert.Equal(10240001, new FileInfo(big).Length);
+            }, dir);
+        }
+
+        [Fact]
         public void ShredWipesFileAndFolderAfterConfirmation()
         {
             string dir = Ui.NewDir();
@@ -147,6 +181,14 @@ namespace Security.Tests
 
                 Assert.Contains("File: doc.txt is modified.\r\nDo you wish to update it in the Strongbox?", Ui.Shown);
                 Assert.Equal("changed\n", Ui.Entry(box, "doc.txt"));
+
+                Ui.Call(form, "AddItem2Strongbox", (object)new[] { Path.GetDirectoryName(source) });
+                string folder = Path.GetFileName(Path.GetDirectoryName(source));
+                Ui.Select(form, "ListViewFile", folder + "/doc.txt");
+                Ui.Call(form, "ListViewFile_DoubleClick", null, EventArgs.Empty);
+                Ui.Until(() => Ui.Shown.Count(m => m.StartsWith("File: doc.txt")) == 2 && !File.Exists(Path.Combine(Path.GetDirectoryName(copy), folder, "doc.txt")));
+                Assert.Equal(new[] { "doc.txt", folder + "/", folder + "/doc.txt" }.OrderBy(n => n), Entries(box));
+                Assert.Equal("changed\n", Ui.Entry(box, folder + "/doc.txt"));
             });
         }
     }

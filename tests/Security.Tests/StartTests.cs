@@ -19,6 +19,16 @@ namespace Security.Tests
                 ListView list = Ui.Get<ListView>(form, "ListViewDir");
                 string[] rows = list.Items.Cast<ListViewItem>().Select(i => i.Text + "|" + i.SubItems[1].Text + "|" + (i.SubItems.Count > 2 ? i.SubItems[2].Text : "")).ToArray();
                 Assert.Equal(new[] { "..||", "sub||", "notes.txt|5|TXT File" }, rows);
+
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(Ui.RegPath, true))
+                {
+                    key.SetValue("BoxList", "Gone|Here");
+                    key.SetValue("GoneFile", Path.Combine(dir, "gone.sbox"));
+                    key.SetValue("HereFile", Path.Combine(dir, "notes.txt"));
+                }
+                Ui.Call(form, "InitSetting");
+                ListView boxes = Ui.Get<ListView>(form, "ListViewStrongbox");
+                Assert.Equal(new[] { "Gone|", "Here|5" }, boxes.Items.Cast<ListViewItem>().Select(i => i.Text + "|" + i.SubItems[2].Text));
             }, dir);
         }
     }

@@ -80,6 +80,28 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void RemovingABoxKeepsTrackOfTheOpenOne()
+        {
+            Ui.Run(form =>
+            {
+                form.CreateNewStrongbox("First", Path.Combine(Ui.NewDir(), "first.sbox"), "pw", "", false);
+                Ui.OpenNewBox(form, "a.txt");
+                Ui.Select(form, "ListViewStrongbox", "First");
+                Ui.Menu(form, "StrongboxClick", "Remove From Program");
+                Ui.Select(form, "ListViewStrongbox", "Box");
+                Ui.Call(form, "ToolStripButtonLock_Click", null, EventArgs.Empty);
+                Assert.Empty(Ui.Names(form, "ListViewFile"));
+
+                form.CreateNewStrongbox("Last", Path.Combine(Ui.NewDir(), "last.sbox"), "pw", "", false);
+                Ui.Select(form, "ListViewStrongbox", "Box");
+                Ui.Call(form, "ToolStripButtonOpen_Click", null, EventArgs.Empty);
+                Ui.Menu(form, "StrongboxClick", "Delete Strongbox");
+                Assert.Equal(-1, Ui.Get<int>(form, "CurrentOpenBoxIndex"));
+                Assert.Empty(Ui.Names(form, "ListViewFile"));
+            });
+        }
+
+        [Fact]
         public void DeleteStrongboxDeletesTheFileAfterConfirmation()
         {
             Ui.Run(form =>
