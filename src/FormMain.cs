@@ -325,8 +325,11 @@ namespace FenleVo
                     //Directory Is Not Support Get Icon Now
                     ico = GetIconByFileName(FileOrDirName, out txType);
                     lv = new ListViewItem(BriefName);
-                    SmallImageList.Images.Add(ico);
-                    lv.ImageIndex = SmallImageList.Images.Count - 1;
+                    if (!SmallImageList.Images.ContainsKey(txType))
+                    {
+                        SmallImageList.Images.Add(txType, ico);
+                    }
+                    lv.ImageIndex = SmallImageList.Images.IndexOfKey(txType);
                     lv.SubItems.Add(fi.Length.ToString("N0"));
                     lv.SubItems.Add(txType);
                     lv.SubItems.Add(fi.LastWriteTime.ToString());
@@ -356,8 +359,11 @@ namespace FenleVo
                 //Directory Is Not Support Get Icon Now
                 Icon ico = GetIconByFileName(BriefName, out string txType);
                 ListViewItem lv = new ListViewItem(BriefName);
-                SmallImageList.Images.Add(ico);
-                lv.ImageIndex = SmallImageList.Images.Count - 1;
+                if (!SmallImageList.Images.ContainsKey(txType))
+                {
+                    SmallImageList.Images.Add(txType, ico);
+                }
+                lv.ImageIndex = SmallImageList.Images.IndexOfKey(txType);
                 lv.SubItems.Add("");
                 lv.SubItems.Add(txType);
                 lv.SubItems.Add("");
@@ -398,7 +404,7 @@ namespace FenleVo
             }
         }
 
-        //Get icon By file name
+        //Get icon By file name (by its type alone: SHGFI_USEFILEATTRIBUTES), so one image serves each type
         public static Icon GetIconByFileName(string fileName, out string szType)
         {
             //SHGetFileInfo_API
@@ -454,8 +460,11 @@ namespace FenleVo
                     else
                     {
                         ico = GetIconByFileName(e.FileName, out txType);
-                        SmallImageList.Images.Add(ico);
-                        lv.ImageIndex = SmallImageList.Images.Count - 1;
+                        if (!SmallImageList.Images.ContainsKey(txType))
+                        {
+                            SmallImageList.Images.Add(txType, ico);
+                        }
+                        lv.ImageIndex = SmallImageList.Images.IndexOfKey(txType);
                         lv.SubItems.Add(e.UncompressedSize.ToString("N0"));
                         lv.SubItems.Add(txType);
                         lv.SubItems.Add(e.LastModified.ToString());

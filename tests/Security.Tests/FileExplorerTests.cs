@@ -34,6 +34,11 @@ namespace Security.Tests
                 Ui.Select(form, "ListViewDir", "..");
                 Ui.Call(form, "ListViewDir_DoubleClick", null, EventArgs.Empty);
                 Assert.Equal(new[] { "..", "sub" }, Ui.Names(form, "ListViewDir"));
+                int images = Ui.Get<ImageList>(form, "SmallImageList").Images.Count;
+                Ui.Select(form, "ListViewDir", "sub");
+                Ui.Call(form, "ListViewDir_DoubleClick", null, EventArgs.Empty);
+                Assert.Equal(images, Ui.Get<ImageList>(form, "SmallImageList").Images.Count);
+                Ui.Call(form, "ButtonUp_Click", null, EventArgs.Empty);
 
                 Ui.Call(form, "ButtonUp_Click", null, EventArgs.Empty);
                 Assert.Contains(Path.GetFileName(dir), Ui.Names(form, "ListViewDir"));
