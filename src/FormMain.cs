@@ -325,11 +325,7 @@ namespace FenleVo
                     //Directory Is Not Support Get Icon Now
                     ico = GetIconByFileName(FileOrDirName, out txType);
                     lv = new ListViewItem(BriefName);
-                    if (!SmallImageList.Images.ContainsKey(txType))
-                    {
-                        SmallImageList.Images.Add(txType, ico);
-                    }
-                    lv.ImageIndex = SmallImageList.Images.IndexOfKey(txType);
+                    lv.ImageIndex = ImageIndexOfType(txType, ico);
                     lv.SubItems.Add(fi.Length.ToString("N0"));
                     lv.SubItems.Add(txType);
                     lv.SubItems.Add(fi.LastWriteTime.ToString());
@@ -359,11 +355,7 @@ namespace FenleVo
                 //Directory Is Not Support Get Icon Now
                 Icon ico = GetIconByFileName(BriefName, out string txType);
                 ListViewItem lv = new ListViewItem(BriefName);
-                if (!SmallImageList.Images.ContainsKey(txType))
-                {
-                    SmallImageList.Images.Add(txType, ico);
-                }
-                lv.ImageIndex = SmallImageList.Images.IndexOfKey(txType);
+                lv.ImageIndex = ImageIndexOfType(txType, ico);
                 lv.SubItems.Add("");
                 lv.SubItems.Add(txType);
                 lv.SubItems.Add("");
@@ -404,7 +396,17 @@ namespace FenleVo
             }
         }
 
-        //Get icon By file name (by its type alone: SHGFI_USEFILEATTRIBUTES), so one image serves each type
+        //The shell gives the icon by the type alone (SHGFI_USEFILEATTRIBUTES), so one image serves each type
+        private int ImageIndexOfType(string txType, Icon ico)
+        {
+            if (!SmallImageList.Images.ContainsKey(txType))
+            {
+                SmallImageList.Images.Add(txType, ico);
+            }
+            return SmallImageList.Images.IndexOfKey(txType);
+        }
+
+        //Get icon By file name
         public static Icon GetIconByFileName(string fileName, out string szType)
         {
             //SHGetFileInfo_API
@@ -460,11 +462,7 @@ namespace FenleVo
                     else
                     {
                         ico = GetIconByFileName(e.FileName, out txType);
-                        if (!SmallImageList.Images.ContainsKey(txType))
-                        {
-                            SmallImageList.Images.Add(txType, ico);
-                        }
-                        lv.ImageIndex = SmallImageList.Images.IndexOfKey(txType);
+                        lv.ImageIndex = ImageIndexOfType(txType, ico);
                         lv.SubItems.Add(e.UncompressedSize.ToString("N0"));
                         lv.SubItems.Add(txType);
                         lv.SubItems.Add(e.LastModified.ToString());

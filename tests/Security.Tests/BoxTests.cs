@@ -84,11 +84,7 @@ namespace Security.Tests
         public void DroppedFileOver10MBIsRefusedInTheUnregisteredEdition()
         {
             string dir = Ui.NewDir();
-            string big = Path.Combine(dir, "big.bin");
-            using (FileStream fs = File.Create(big))
-            {
-                fs.SetLength(10240001);
-            }
+            string big = Ui.BigFile(dir);
             string small = Path.Combine(dir, "small.txt");
             File.WriteAllText(small, "small");
             Ui.Run(form =>

@@ -99,11 +99,7 @@ namespace Security.Tests
         public void MoveKeepsWhatWasNotAdded()
         {
             string dir = Ui.NewDir();
-            string big = Path.Combine(dir, "big.bin");
-            using (FileStream fs = File.Create(big))
-            {
-                fs.SetLength(10240001);
-            }
+            string big = Ui.BigFile(dir);
             File.WriteAllText(Path.Combine(dir, "a.txt"), "aaa");
             Ui.Run(form =>
             {

@@ -120,6 +120,17 @@ namespace Security.Tests
             return dir;
         }
 
+        /// <summary>Makes big.bin, just over the 10 MB that the unregistered edition takes.</summary>
+        public static string BigFile(string dir)
+        {
+            string big = Path.Combine(dir, "big.bin");
+            using (FileStream fs = File.Create(big))
+            {
+                fs.SetLength(10240001);
+            }
+            return big;
+        }
+
         /// <summary>Puts a stand-in desktop opener first on PATH for this test: it logs what it is handed, then runs the script lines.</summary>
         public static string Opener(string script = "")
         {
