@@ -220,7 +220,7 @@ namespace FenleVo
 
         #region LoadDir
 
-        delegate void ddu(string s);
+        delegate void UpdateAddressDelegate(string PathDir);
         private void UpdateAddress(string PathDir)
         {
             if (ComboBoxPath.InvokeRequired == false)
@@ -229,8 +229,8 @@ namespace FenleVo
             }
             else
             {
-                ddu du = new ddu(UpdateAddress);
-                this.Invoke(du, PathDir);
+                UpdateAddressDelegate del = new UpdateAddressDelegate(UpdateAddress);
+                this.Invoke(del, PathDir);
             }
         }
 
@@ -368,7 +368,7 @@ namespace FenleVo
         }
 
 
-        delegate void dda(ListViewItem lv);
+        delegate void AddListViewItemDelegate(ListViewItem lv);
         private void AddListViewItem2ListViewDir(ListViewItem lv)
         {
             //Grap Icon Will CrossThread So We Check First
@@ -378,8 +378,8 @@ namespace FenleVo
             }
             else
             {
-                dda ddb = new dda(AddListViewItem2ListViewDir);
-                this.Invoke(ddb, lv);
+                AddListViewItemDelegate del = new AddListViewItemDelegate(AddListViewItem2ListViewDir);
+                this.Invoke(del, lv);
             }
         }
 
@@ -391,8 +391,8 @@ namespace FenleVo
             }
             else
             {
-                dda ddb = new dda(AddZippedItem2ListViewFile);
-                this.Invoke(ddb, lv);
+                AddListViewItemDelegate del = new AddListViewItemDelegate(AddZippedItem2ListViewFile);
+                this.Invoke(del, lv);
             }
         }
 
@@ -473,7 +473,7 @@ namespace FenleVo
             }
         }
 
-        delegate void ddc();
+        delegate void ClearListViewFileDelegate();
         private void ClearListViewFile()
         {
             //Grap Icon Will CrossThread So We Check First
@@ -483,8 +483,8 @@ namespace FenleVo
             }
             else
             {
-                ddc ddcb = new ddc(ClearListViewFile);
-                this.Invoke(ddcb);
+                ClearListViewFileDelegate del = new ClearListViewFileDelegate(ClearListViewFile);
+                this.Invoke(del);
             }
         }
         private void OpenOrLockStrongbox()
@@ -1183,7 +1183,7 @@ namespace FenleVo
             }
         }
 
-        delegate void dd(string s);
+        delegate void DisplayStatusTextDelegate(string StatusText);
         public void DisplayStatusText(string StatusText)
         {
             //Grap Icon Will CrossThread So We Check First
@@ -1194,7 +1194,7 @@ namespace FenleVo
             }
             else
             {
-                dd del = new dd(DisplayStatusText);
+                DisplayStatusTextDelegate del = new DisplayStatusTextDelegate(DisplayStatusText);
                 this.Invoke(del, StatusText);
             }
         }
@@ -1560,7 +1560,7 @@ namespace FenleVo
 
         }
 
-        delegate void ddp(int i, int j);
+        delegate void UpdateProgressBarDelegate(int CurrentValue, int MaximumValue);
         private void UpdateProgressBar(int CurrentValue, int MaximumValue)
         {
             if (StatusStripMain.InvokeRequired == false)
@@ -1571,12 +1571,12 @@ namespace FenleVo
             }
             else
             {
-                ddp ddira = new ddp(UpdateProgressBar);
-                this.Invoke(ddira, CurrentValue, MaximumValue);
+                UpdateProgressBarDelegate del = new UpdateProgressBarDelegate(UpdateProgressBar);
+                this.Invoke(del, CurrentValue, MaximumValue);
             }
         }
 
-        delegate void ddb(bool IsVisible);
+        delegate void SetProgressBarVisibleDelegate(bool IsVisible);
         private void SetProgressBarVisible(bool IsVisible)
         {
             if (StatusStripMain.InvokeRequired == false)
@@ -1585,8 +1585,8 @@ namespace FenleVo
             }
             else
             {
-                ddb ddoii = new ddb(SetProgressBarVisible);
-                this.Invoke(ddoii, IsVisible);
+                SetProgressBarVisibleDelegate del = new SetProgressBarVisibleDelegate(SetProgressBarVisible);
+                this.Invoke(del, IsVisible);
             }
         }
 
