@@ -174,8 +174,7 @@ namespace FenleVo
             byte[] buffer = Encoding.UTF8.GetBytes(Source);
             MD5 md5 = new MD5CryptoServiceProvider();
             byte[] md5Buffer = md5.ComputeHash(buffer);
-            string cry = BitConverter.ToString(md5Buffer).Replace("-", "");
-            return cry;
+            return BitConverter.ToString(md5Buffer).Replace("-", "");
         }
 
         /// <summary>
@@ -193,17 +192,17 @@ namespace FenleVo
                 byte[] source = new byte[sourceStream.Length];
                 sourceStream.Read(source, 0, (int)sourceStream.Length);
                 sourceStream.Close();
-                RijndaelManaged managed = new RijndaelManaged();
+                RijndaelManaged rijndael = new RijndaelManaged();
                 string Key = GetMD5(EncKey);
                 byte[] bKey = Encoding.UTF8.GetBytes(Key);
-                managed.Key = bKey;
-                managed.Mode = CipherMode.ECB;
-                managed.Padding = PaddingMode.PKCS7;
+                rijndael.Key = bKey;
+                rijndael.Mode = CipherMode.ECB;
+                rijndael.Padding = PaddingMode.PKCS7;
                 ICryptoTransform transform;
                 if (IsEncrypt)
-                    transform = managed.CreateEncryptor();
+                    transform = rijndael.CreateEncryptor();
                 else
-                    transform = managed.CreateDecryptor();
+                    transform = rijndael.CreateDecryptor();
                 byte[] bResult = transform.TransformFinalBlock(source, 0, source.Length);
                 FileStream resultStream = new FileStream(DestFileName, FileMode.Create, FileAccess.Write);
                 resultStream.Write(bResult, 0, bResult.Length);

@@ -127,18 +127,14 @@ namespace FenleVo
                 string LastModifiedTime = arr[1];
                 if (File.Exists(FileName))
                 {
-                    bool IsInUse = FileIsInUse(FileName);
-                    if (!IsInUse)
+                    if (!FileIsInUse(FileName))
                     {
                         FileInfo fi = new FileInfo(FileName);
-                        string IsModified = fi.LastWriteTime.ToString("yyyyMMddHHmmss");
-                        if (LastModifiedTime != IsModified)
+                        if (LastModifiedTime != fi.LastWriteTime.ToString("yyyyMMddHHmmss"))
                         {
                             if (MessageBox.Show("File: " + Path.GetFileName(FileName) + " is modified.\r\nDo you wish to update it in the Strongbox?", "File Modified", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
                             {
-                                string[] Files = new string[1];
-                                Files[0] = FileName;
-                                AddItem2Strongbox(Files);
+                                AddItem2Strongbox(new string[] { FileName });
                             }
                         }
                         ToBeDeleteFile.Remove(FileWithLastModifiedTime);
@@ -669,8 +665,7 @@ namespace FenleVo
             byte[] bytValue = Encoding.UTF8.GetBytes(Source);
             var SHA512 = new SHA512Managed();
             byte[] retVal = SHA512.ComputeHash(bytValue);
-            string strResult = BitConverter.ToString(retVal).Replace("-", "");
-            return strResult;
+            return BitConverter.ToString(retVal).Replace("-", "");
         }
 
 
@@ -735,7 +730,6 @@ namespace FenleVo
             string[] FilesOrDir = Items as string[];
             try
             {
-                int Num = FilesOrDir.Length;
                 if (String.IsNullOrEmpty(CurrentStrongboxFile))
                 {
                     throw new Exception("Please open a Strongbox at first!");
@@ -748,7 +742,6 @@ namespace FenleVo
                     zip.SaveProgress += new EventHandler<SaveProgressEventArgs>(zip_SaveProgress);
                     foreach (string LongFileName in FilesOrDir)
                     {
-                        Num--;
                         //Try update directory
                         if (IsDirectory(LongFileName))
                         {
@@ -1318,10 +1311,9 @@ namespace FenleVo
         {
             try
             {
-                string RealTempBoxDir = Path.GetTempPath() + "sbox.tmp";
-                if (Directory.Exists(RealTempBoxDir))
+                if (Directory.Exists(TempBoxDir))
                 {
-                    Directory.Delete(RealTempBoxDir, true);
+                    Directory.Delete(TempBoxDir, true);
                 }
 
                 string[] files = Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.Recent));
