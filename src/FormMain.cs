@@ -250,16 +250,14 @@ namespace FenleVo
                     AddFileOrDir2ListViewDir(DirName, false);
                 }
 
-                {
-                    String[] files = Directory.GetFiles(DefaultDir, "*.*", SearchOption.TopDirectoryOnly);
+                String[] files = Directory.GetFiles(DefaultDir, "*.*", SearchOption.TopDirectoryOnly);
 
-                    // add each file found to the list view
-                    foreach (string FileName in files)
-                    {
-                        AddFileOrDir2ListViewDir(FileName, true);
-                    }
-                    SetRegistryValue("DefaultDir", DefaultDir);
+                // add each file found to the list view
+                foreach (string FileName in files)
+                {
+                    AddFileOrDir2ListViewDir(FileName, true);
                 }
+                SetRegistryValue("DefaultDir", DefaultDir);
             }
             catch (Exception ex)
             {
@@ -684,30 +682,24 @@ namespace FenleVo
                         zip.Save(LongFileName);
                     }
                 }
+                RegistryKey HKSetting = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RegPath, true);
+                string BoxList = (string)HKSetting.GetValue("BoxList");
+                if (String.IsNullOrEmpty(BoxList))
                 {
-                    RegistryKey HKSetting = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RegPath, true);
-                    {
-                        string BoxList = (string)HKSetting.GetValue("BoxList");
-                        if (String.IsNullOrEmpty(BoxList))
-                        {
-                            BoxList = BoxName;
-                        }
-                        else
-                        {
-                            BoxList = BoxList + "|" + BoxName;
-                        }
-                        HKSetting.SetValue("BoxList", BoxList);
-                        HKSetting.SetValue(BoxName + "File", LongFileName);
-                        {
-                            //SHA512
-                            string PWDSHA = GetSHA512(PWD);
-                            HKSetting.SetValue(BoxName + "Auth", PWDSHA);
-                            HKSetting.SetValue(BoxName + "Prompt", Prompt);
-                            HKSetting.Close();
-                            AddStrongbox2ListViewBox(BoxName, LongFileName, new FileInfo(LongFileName).Length.ToString("N0"));
-                        }
-                    }
+                    BoxList = BoxName;
                 }
+                else
+                {
+                    BoxList = BoxList + "|" + BoxName;
+                }
+                HKSetting.SetValue("BoxList", BoxList);
+                HKSetting.SetValue(BoxName + "File", LongFileName);
+                //SHA512
+                string PWDSHA = GetSHA512(PWD);
+                HKSetting.SetValue(BoxName + "Auth", PWDSHA);
+                HKSetting.SetValue(BoxName + "Prompt", Prompt);
+                HKSetting.Close();
+                AddStrongbox2ListViewBox(BoxName, LongFileName, new FileInfo(LongFileName).Length.ToString("N0"));
             }
             catch (Exception ex)
             {
@@ -871,28 +863,26 @@ namespace FenleVo
                     }
                     zet.Extract(TempBoxDir, ExtractExistingFileAction.OverwriteSilently);
                 }
+                string LongFileName = Path.Combine(TempBoxDir, FileName);
+                LongFileName = LongFileName.Replace('/', Path.DirectorySeparatorChar);
+                FileInfo fi = new FileInfo(LongFileName);
+                if (!IsOpenWith)
                 {
-                    string LongFileName = Path.Combine(TempBoxDir, FileName);
-                    LongFileName = LongFileName.Replace('/', Path.DirectorySeparatorChar);
-                    FileInfo fi = new FileInfo(LongFileName);
-                    if (!IsOpenWith)
+                    ProcessStartInfo startInfo = new ProcessStartInfo(LongFileName);
+                    Process pro = StartShell(startInfo);
+                    if (pro != null)
                     {
-                        ProcessStartInfo startInfo = new ProcessStartInfo(LongFileName);
-                        Process pro = StartShell(startInfo);
-                        if (pro != null)
-                        {
-                            pro.EnableRaisingEvents = true;
-                            pro.Exited += new EventHandler(Pro_Exited);
-                        }
-                        else
-                        {
-                            CheckModifiedTimer.Enabled = true;
-                        }
+                        pro.EnableRaisingEvents = true;
+                        pro.Exited += new EventHandler(Pro_Exited);
                     }
-
-                    //RecordFile
-                    ToBeDeleteFile.Add(LongFileName + "|" + fi.LastWriteTime.ToString("yyyyMMddHHmmss"));
+                    else
+                    {
+                        CheckModifiedTimer.Enabled = true;
+                    }
                 }
+
+                //RecordFile
+                ToBeDeleteFile.Add(LongFileName + "|" + fi.LastWriteTime.ToString("yyyyMMddHHmmss"));
             }
             catch (Exception ex)
             {
@@ -1625,14 +1615,12 @@ namespace FenleVo
                     WipeFile(fi.FullName);
                 }
 
+                DirectoryInfo[] diArr = di.GetDirectories();
+                foreach (DirectoryInfo SubDi in diArr)
                 {
-                    DirectoryInfo[] diArr = di.GetDirectories();
-                    foreach (DirectoryInfo SubDi in diArr)
-                    {
-                        WipeDir(SubDi.FullName);
-                    }
-                    di.Delete(true);
+                    WipeDir(SubDi.FullName);
                 }
+                di.Delete(true);
             }
             catch (Exception ex)
             {
