@@ -186,32 +186,25 @@ namespace FenleVo
         /// <param name="IsEncrypt">Here to check if encrypt (true) or decrypt (not true).</param>
         public static void AESEncryptDecrypt(string SourceFileName, string DestFileName, string EncKey, bool IsEncrypt)
         {
-            try
-            {
-                FileStream sourceStream = new FileStream(SourceFileName, FileMode.Open, FileAccess.Read);
-                byte[] source = new byte[sourceStream.Length];
-                sourceStream.Read(source, 0, (int)sourceStream.Length);
-                sourceStream.Close();
-                RijndaelManaged rijndael = new RijndaelManaged();
-                string Key = GetMD5(EncKey);
-                byte[] bKey = Encoding.UTF8.GetBytes(Key);
-                rijndael.Key = bKey;
-                rijndael.Mode = CipherMode.ECB;
-                rijndael.Padding = PaddingMode.PKCS7;
-                ICryptoTransform transform;
-                if (IsEncrypt)
-                    transform = rijndael.CreateEncryptor();
-                else
-                    transform = rijndael.CreateDecryptor();
-                byte[] bResult = transform.TransformFinalBlock(source, 0, source.Length);
-                FileStream resultStream = new FileStream(DestFileName, FileMode.Create, FileAccess.Write);
-                resultStream.Write(bResult, 0, bResult.Length);
-                resultStream.Close();
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            FileStream sourceStream = new FileStream(SourceFileName, FileMode.Open, FileAccess.Read);
+            byte[] source = new byte[sourceStream.Length];
+            sourceStream.Read(source, 0, (int)sourceStream.Length);
+            sourceStream.Close();
+            RijndaelManaged rijndael = new RijndaelManaged();
+            string Key = GetMD5(EncKey);
+            byte[] bKey = Encoding.UTF8.GetBytes(Key);
+            rijndael.Key = bKey;
+            rijndael.Mode = CipherMode.ECB;
+            rijndael.Padding = PaddingMode.PKCS7;
+            ICryptoTransform transform;
+            if (IsEncrypt)
+                transform = rijndael.CreateEncryptor();
+            else
+                transform = rijndael.CreateDecryptor();
+            byte[] bResult = transform.TransformFinalBlock(source, 0, source.Length);
+            FileStream resultStream = new FileStream(DestFileName, FileMode.Create, FileAccess.Write);
+            resultStream.Write(bResult, 0, bResult.Length);
+            resultStream.Close();
         }
 
     }

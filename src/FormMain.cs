@@ -1047,25 +1047,18 @@ namespace FenleVo
 
         private void RemoveEntryInBox(string ZipFileToRead, string[] DirOrFileNames)
         {
-            try
+            using (ZipFile zip = ZipFile.Read(ZipFileToRead, new ReadOptions { Encoding = System.Text.Encoding.Default }))
             {
-                using (ZipFile zip = ZipFile.Read(ZipFileToRead, new ReadOptions { Encoding = System.Text.Encoding.Default }))
-                {
-                    zip.SaveProgress += new EventHandler<SaveProgressEventArgs>(zip_SaveProgress);
+                zip.SaveProgress += new EventHandler<SaveProgressEventArgs>(zip_SaveProgress);
 
-                    foreach (string DirOrFileName in DirOrFileNames)
+                foreach (string DirOrFileName in DirOrFileNames)
+                {
+                    if (zip.EntryFileNames.Contains(DirOrFileName))
                     {
-                        if (zip.EntryFileNames.Contains(DirOrFileName))
-                        {
-                            zip.RemoveEntry(DirOrFileName);
-                        }
+                        zip.RemoveEntry(DirOrFileName);
                     }
-                    zip.Save();
                 }
-            }
-            catch (Exception ex)
-            {
-                throw;
+                zip.Save();
             }
         }
 
